@@ -37,7 +37,7 @@ namespace WebOLO
             Application.Context.RegisterReceiver(receiver, new IntentFilter("android.net.conn.CONNECTIVITY_CHANGE"));
 			// load our webview and load the URL 
             webView = FindViewById<WebView>(Resource.Id.webview);
-            webView.Settings.UserAgentString += " " + Resource.String.user_agent_suffix;
+            webView.Settings.UserAgentString += " " + GetString(Resource.String.user_agent_suffix);
             webView.Settings.JavaScriptEnabled= true;
             webView.SetWebViewClient(new HybridWebViewClient());
             webView.LoadUrl(url);
