@@ -249,7 +249,7 @@ namespace Android.App
         XDocument Xml(string name) => XDocument.Load(GetType().Assembly.GetManifestResourceStream(name + ".xml"));
     }
 
-    // The phone
+    // The phone: its network, activity stack and receivers, and what the user does
     public static class Device
     {
         public static readonly List<Activity> Stack = new();
