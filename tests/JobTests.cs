@@ -83,6 +83,10 @@ namespace WebOLO.Tests
             Assert.IsType<MainActivity>(Device.Top);
             Device.SetNetwork(null);
             Assert.IsType<ReloadScreen>(Device.Top);
+            Device.SetNetwork(ConnectivityType.Wifi);
+            Device.Click();
+            await Shows<MainActivity>();
+            Assert.Single(Device.Receivers);
 
             await Launch(ConnectivityType.Wifi);
             Device.Home();

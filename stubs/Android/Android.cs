@@ -253,7 +253,7 @@ namespace Android.App
     public static class Device
     {
         public static readonly List<Activity> Stack = new();
-        internal static readonly List<(Context Context, BroadcastReceiver Receiver, string Action)> Receivers = new();
+        public static readonly List<(Context Context, BroadcastReceiver Receiver, string Action)> Receivers = new();
         internal static ConnectivityType? Network;
 
         public static Activity Top => Stack.LastOrDefault();

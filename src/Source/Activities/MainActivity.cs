@@ -34,7 +34,7 @@ namespace WebOLO
                 throw new InvalidOperationException("Network status monitoring already active.");
             }
             receiver = new NetworkChangeReceiver();
-            Application.Context.RegisterReceiver(receiver, new IntentFilter("android.net.conn.CONNECTIVITY_CHANGE"));
+            this.RegisterReceiver(receiver, new IntentFilter("android.net.conn.CONNECTIVITY_CHANGE"));
 			// load our webview and load the URL 
             webView = FindViewById<WebView>(Resource.Id.webview);
             webView.Settings.UserAgentString += " " + GetString(Resource.String.user_agent_suffix);
