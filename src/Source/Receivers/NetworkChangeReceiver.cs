@@ -42,13 +42,12 @@ namespace WebOLO
             try {
                 if (MainActivity.appRunning)
                 {
-                    Context toast = Application.Context;
                     Intent i = new Intent(context, typeof(ReloadScreen));
 			
 					// Flag NEW_TASK is needed to launch an activity from outside an activity
                     i.SetFlags(ActivityFlags.NewTask);
 
-                    toast.StartActivity(i);
+                    Application.Context.StartActivity(i);
 
 
                 }
