@@ -1,4 +1,4 @@
-// A test a job of WebOLO, run on the stand-in phone, whose state they share
+// One test for each job of WebOLO, run on the stand-in phone, whose state they share
 using System.Threading.Tasks;
 using Android.App;
 using Android.Net;
